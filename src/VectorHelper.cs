@@ -1,5 +1,4 @@
 using UnityEngine;
-using Serializable = Communication.Serializable;
 
 public static class VectorHelper
 {

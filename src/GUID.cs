@@ -1,0 +1,5 @@
+namespace Netcode {
+    public static class GUID {
+        public static string Gen() => System.Guid.NewGuid().ToString();
+    }
+}
