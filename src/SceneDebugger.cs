@@ -9,9 +9,8 @@ public class SceneDebugger : MonoBehaviour
     void Awake()
     {
         // Resolves the build index from the asset's name so Load and Unload can work by index
-        // alone.
-        var sceneByBuildIndex = SceneManager.GetSceneByName(sceneObject.name);
-        buildIndex = sceneByBuildIndex.buildIndex;
+        // alone; the build settings know the scene whether it is loaded or not.
+        buildIndex = SceneUtility.GetBuildIndexByScenePath(sceneObject.name);
     }
 
     public void Unload()

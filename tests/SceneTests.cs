@@ -64,10 +64,11 @@ public class SceneTests : SceneTest {
         Assert.Throws<ArgumentException>(Engine.RunFrame);
     }
 
-    SceneDebugger Debugger(out Scene debug) {
+    SceneDebugger Debugger(out Scene debug, bool loaded = true) {
         var debugger = new GameObject("Debugger").AddComponent<SceneDebugger>();
         debugger.sceneObject = new UnityEngine.Object { name = "Debug" };
         debug = SceneManager.CreateScene("Debug");
+        if (!loaded) SceneManager.UnloadSceneAsync(debug.buildIndex);
         Engine.RunFrame();
         return debugger;
     }
@@ -78,6 +79,12 @@ public class SceneTests : SceneTest {
         debugger.Unload();
         Assert.False(debug.isLoaded);
         debugger.Load();
+        Assert.True(debug.isLoaded);
+    }
+
+    [Fact]
+    public void DebuggerFindsItsSceneBeforeItIsLoaded() {
+        Debugger(out var debug, loaded: false).Load();
         Assert.True(debug.isLoaded);
     }
 

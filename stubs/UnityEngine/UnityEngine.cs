@@ -206,6 +206,11 @@ namespace UnityEngine.SceneManagement {
         public GameObject[] GetRootGameObjects() => roots.ToArray();
     }
 
+    public static class SceneUtility {
+        /// <summary>The build settings here hold every created scene; the newest wins a name.</summary>
+        public static int GetBuildIndexByScenePath(string scenePath) => SceneManager.scenes.FindLastIndex(s => s.name == scenePath);
+    }
+
     public static class SceneManager {
         internal static readonly List<Scene> scenes = new List<Scene>();
         internal static Scene activeScene;
@@ -217,7 +222,6 @@ namespace UnityEngine.SceneManagement {
             return activeScene;
         }
 
-        public static Scene GetSceneByName(string name) => scenes.FirstOrDefault(s => s.isLoaded && s.name == name) ?? new Scene();
         public static Scene GetSceneByBuildIndex(int buildIndex) => scenes.ElementAtOrDefault(buildIndex) ?? new Scene();
 
         /// <summary>Unity would add a second copy of a loaded scene; this stand-in refuses instead.</summary>
