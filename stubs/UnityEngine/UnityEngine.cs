@@ -84,7 +84,6 @@ namespace UnityEngine {
 
     /// <summary>An axis-aligned box around its object's position.</summary>
     public class BoxCollider : Component {
-        public Vector3 center;
         public Vector3 size = new Vector3(1, 1, 1);
     }
 
@@ -142,7 +141,7 @@ namespace UnityEngine {
             var hit = false;
             var d = N.Normalize(V(direction));
             foreach (var box in Engine.Loaded<BoxCollider>().Where(b => (layerMask & (1 << b.gameObject.layer)) != 0)) {
-                var c = V(box.transform.position + box.center) - V(origin);
+                var c = V(box.transform.position) - V(origin);
                 var t1 = (c - V(box.size) / 2) / d;
                 var t2 = (c + V(box.size) / 2) / d;
                 var (near, far) = (N.Min(t1, t2), N.Max(t1, t2));
