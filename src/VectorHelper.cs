@@ -43,7 +43,7 @@ public static class VectorHelper
     /// Copies the components as received without normalising, though Unity rotations expect unit
     /// quaternions.
     /// </summary>
-    public static Quaternion ToUnityQuaterion(this Serializable.Quaternion q)
+    public static Quaternion ToUnityQuaternion(this Serializable.Quaternion q)
     {
         return new Quaternion() {
             w = q.W,

@@ -13,7 +13,7 @@ public class ProtocolTests {
         Assert.Equal(new Serializable.Vector3 { X = 1, Y = -2, Z = 3.25f }, v3.ToProtobufVector());
         Assert.Equal(v3, v3.ToProtobufVector().ToUnityVector());
         var q = new Serializable.Quaternion { W = 2, X = 3, Y = 4, Z = 5 };
-        Assert.Equal(new UnityEngine.Quaternion(3, 4, 5, 2), q.ToUnityQuaterion());
+        Assert.Equal(new UnityEngine.Quaternion(3, 4, 5, 2), q.ToUnityQuaternion());
     }
 
     [Fact]
