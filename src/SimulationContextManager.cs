@@ -24,6 +24,6 @@ public class SimulationContextManager: MonoBehaviour {
         }
 
         // A snapshot taken once; bodies activated later are not listed.
-        worldOwnedGuids = worldOwnedRigidbodiesByGUID.Select((KeyValuePair<string, Rigidbody3D> s) => s.Key).ToList();
+        worldOwnedGuids = worldOwnedRigidbodiesByGUID.Select(s => s.Key).ToList();
     }
 }
