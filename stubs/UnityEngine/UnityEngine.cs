@@ -183,14 +183,10 @@ namespace UnityEngine {
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
         public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
-        /// <summary>Rotates v: v + 2w(u × v) + 2u × (u × v), with u the vector part.</summary>
         public static Vector3 operator *(Quaternion q, Vector3 v) {
-            var u = new Vector3(q.x, q.y, q.z);
-            var t = Cross(u, v) * 2;
-            return v + t * q.w + Cross(u, t);
+            var r = N.Transform(new N(v.x, v.y, v.z), new System.Numerics.Quaternion(q.x, q.y, q.z, q.w));
+            return new Vector3(r.X, r.Y, r.Z);
         }
-
-        static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
     }
 }
 
